@@ -63,7 +63,7 @@ namespace NORLERIO
             string strUserFile = Utility.GetAppFilePath("dsUser.xml");
             if (File.Exists(strUserFile))
             {
-                Utility.dsUser.ReadXml(strUserFile, XmlReadMode.InferSchema);
+                Utility.dsUser.ReadXml(strUserFile);
             }
         }
 

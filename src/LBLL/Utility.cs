@@ -25,8 +25,8 @@ namespace NORLERIO.LBLL
         private static DataSet CreatedsUser()
         {
             DataSet ds = new DataSet("dsUser");
-            ds.Tables.Add("tTrans");
-            ds.Tables.Add("tTransDetail");
+            dsTrans.AddTable(ds, "tTrans", "fTransId fTransIdSplit fCompanyID fTransTab fInputDate fOptPerson fTransDate fSourcePlace fSendPerson fSendPhone fSendAddress fSendMobile fGetPerson fGetPhone fGetAddress fGetMobile fPayMode fReturn fServiceMode fRemark fTotalTransPrice");
+            dsTrans.AddTable(ds, "tTransDetail", "fTransId fTransIdSplit fGoodID fChiClass fGoodName fGoodPackage fGoodPiece fGoodWeight fGoodVolumn fFreightPrice fIsNeedInsurance fInsuranceValue fInsurancePrice fSayWorth fPackPrice fGetPrice fOtherPrice");
             return ds;
         }
 

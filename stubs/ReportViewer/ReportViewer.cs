@@ -55,7 +55,11 @@ namespace Microsoft.Reporting.WinForms
         public override string Text
         {
             get { return page.Text; }
-            set { page.Text = value; }
+            set
+            {
+                page.Text = value;
+                OnTextChanged(EventArgs.Empty);
+            }
         }
 
         public void SetDisplayMode(DisplayMode mode)
