@@ -92,21 +92,32 @@ namespace Microsoft.Reporting.WinForms
         public void Render(string format, string deviceInfo, CreateStreamCallback createStream, out Warning[] warnings)
         {
             XElement info = XElement.Parse(deviceInfo);
-            int width = (int)(Inches(info, "PageWidth", 8.5) * 96);
-            int height = (int)(Inches(info, "PageHeight", 11) * 96);
-            string[] lines = RenderText().Split('\n');
-            int next = 0;
-            for (int page = 1; page == 1 || next < lines.Length; page++)
+            int page = 1;
+            foreach (Bitmap bitmap in RenderPages((int)(Inches(info, "PageWidth", 8.5) * 96), (int)(Inches(info, "PageHeight", 11) * 96)))
             {
-                using (Bitmap bitmap = new Bitmap(width, height))
+                bitmap.Save(createStream("page" + page++, "png", null, "image/png", true), ImageFormat.Png);
+                bitmap.Dispose();
+            }
+            warnings = new Warning[0];
+        }
+
+        /// <summary>The rendered text on white pages of this size in pixels, as many as it fills.</summary>
+        internal List<Bitmap> RenderPages(int width, int height)
+        {
+            string[] lines = RenderText().Split('\n');
+            List<Bitmap> pages = new List<Bitmap>();
+            int next = 0;
+            while (pages.Count == 0 || next < lines.Length)
+            {
+                Bitmap bitmap = new Bitmap(width, height);
                 using (Graphics g = Graphics.FromImage(bitmap))
                 {
                     g.Clear(Color.White);
                     next = DrawLines(g, new RectangleF(0, 0, width, height), lines, next);
-                    bitmap.Save(createStream("page" + page, "png", null, "image/png", true), ImageFormat.Png);
                 }
+                pages.Add(bitmap);
             }
-            warnings = new Warning[0];
+            return pages;
         }
 
         private static double Inches(XElement info, string name, double fallback)
@@ -116,7 +127,7 @@ namespace Microsoft.Reporting.WinForms
         }
 
         /// <summary>Draws lines from index next until the bounds are full; returns the index of the first line not drawn.</summary>
-        internal static int DrawLines(Graphics g, RectangleF bounds, string[] lines, int next)
+        private static int DrawLines(Graphics g, RectangleF bounds, string[] lines, int next)
         {
             using (Font font = new Font(FontFamily.GenericSansSerif, 9))
             {

@@ -1,6 +1,8 @@
 // Stand-in for the report viewer control (Microsoft.Reporting.WinForms); it is not the real
 // report engine. It shows the text that LocalReport renders and prints it as plain pages.
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 
@@ -96,7 +98,7 @@ namespace Microsoft.Reporting.WinForms
 
         public DialogResult PrintDialog()
         {
-            string[] lines = LocalReport.RenderText().Split('\n');
+            List<Bitmap> pages = null;
             int next = 0;
             using (PrintDocument document = new PrintDocument())
             using (System.Windows.Forms.PrintDialog dialog = new System.Windows.Forms.PrintDialog { Document = document, UseEXDialog = true })
@@ -104,8 +106,10 @@ namespace Microsoft.Reporting.WinForms
                 document.BeginPrint += delegate { next = 0; };
                 document.PrintPage += delegate (object sender, PrintPageEventArgs e)
                 {
-                    next = LocalReport.DrawLines(e.Graphics, e.MarginBounds, lines, next);
-                    e.HasMorePages = next < lines.Length;
+                    // pages of the printable area, at 96 pixels an inch
+                    pages = pages ?? LocalReport.RenderPages(e.MarginBounds.Width * 96 / 100, e.MarginBounds.Height * 96 / 100);
+                    e.Graphics.DrawImage(pages[next++], e.MarginBounds);
+                    e.HasMorePages = next < pages.Count;
                 };
                 DialogResult result = dialog.ShowDialog(this);
                 if (result == DialogResult.OK)

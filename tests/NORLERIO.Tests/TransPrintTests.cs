@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -142,9 +141,7 @@ namespace NORLERIO.Tests
                 session.Run("trans", "YD001", "t");
                 Assert.Equal(1, session.PrintDialogs);
                 Assert.True(TestEnv.WaitForPdf(before));
-                string pdf = new DirectoryInfo(TestEnv.PdfDir).GetFiles("*.pdf").OrderBy(f => f.LastWriteTime).Last().FullName;
-                Process pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
-                Assert.Contains("fTransId: YD001", pdftotext.StandardOutput.ReadToEnd());
+                Assert.Contains("fTransId: YD001", session.Text);
             }
         }
 
