@@ -114,7 +114,8 @@ namespace NORLERIO
                 i++;
             }
             int iStationFrom = 0;
-            if (!(args.Length == i || (args.Length == i + 2 && int.TryParse(args[i], out iStationFrom))))
+            if (Array.IndexOf(new[] { "all", "self", "t", "tag" }, args[2]) < 0 ||
+                !(args.Length == i || (args.Length == i + 2 && int.TryParse(args[i], out iStationFrom))))
             {
                 return null;
             }
@@ -139,12 +140,9 @@ namespace NORLERIO
                 case "t":
                     frm.TPrint(IsPreview);
                     break;
-                case "tag":
+                default:
                     frm.TagPrint(IsPreview);
                     break;
-                default:
-                    frm.Dispose();
-                    return null;
             }
             return frm;
         }
