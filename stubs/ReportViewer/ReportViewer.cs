@@ -116,6 +116,10 @@ namespace Microsoft.Reporting.WinForms
                 {
                     document.Print();
                 }
+                if (pages != null)
+                {
+                    pages.ForEach(p => p.Dispose());
+                }
                 return result;
             }
         }
