@@ -409,6 +409,7 @@ namespace NORLERIO
                     dr["fReturn"] = Utility.dsUser.Tables[0].Rows[i]["fReturn"];
                     dr["fServiceMode"] = Utility.dsUser.Tables[0].Rows[i]["fServiceMode"];
                     dr["fRemark"] = Utility.dsUser.Tables[0].Rows[i]["fRemark"];
+                    dr["fPieceNumber"] = Utility.dsUser.Tables[0].Rows[i]["fPieceNumber"];
                     dr["fTotalTransPrice"] = Utility.dsUser.Tables[0].Rows[i]["fTotalTransPrice"];
                     dsTransSoure.tTrans.Rows.Add(dr);
                 }

@@ -25,7 +25,7 @@ namespace NORLERIO.LBLL
         private static DataSet CreatedsUser()
         {
             DataSet ds = new DataSet("dsUser");
-            dsTrans.AddTable(ds, "tTrans", "fTransId fTransIdSplit fCompanyID fTransTab fInputDate fOptPerson fTransDate fSourcePlace fSendPerson fSendPhone fSendAddress fSendMobile fGetPerson fGetPhone fGetAddress fGetMobile fPayMode fReturn fServiceMode fRemark fTotalTransPrice");
+            dsTrans.AddTable(ds, "tTrans", "fTransId fTransIdSplit fCompanyID fTransTab fInputDate fOptPerson fTransDate fSourcePlace fSendPerson fSendPhone fSendAddress fSendMobile fGetPerson fGetPhone fGetAddress fGetMobile fPayMode fReturn fServiceMode fRemark fPieceNumber fTotalTransPrice");
             dsTrans.AddTable(ds, "tTransDetail", "fTransId fTransIdSplit fGoodID fChiClass fGoodName fGoodPackage fGoodPiece fGoodWeight fGoodVolumn fFreightPrice fIsNeedInsurance fInsuranceValue fInsurancePrice fSayWorth fPackPrice fGetPrice fOtherPrice");
             return ds;
         }

@@ -11,12 +11,12 @@ namespace NORLERIO.Tests
 {
     public class TransPrintTests
     {
-        /// <summary>The cache holds no piece count, which the label rows need, so the label module is left out.</summary>
+        /// <summary>The offline cache: YDL01 with a piece count and a detail row, YDL02 without either.</summary>
         private static void WriteCache()
         {
-            TestEnv.SetModule("TagPrint", "");
             new XElement("dsUser",
-                new XElement("tTrans", new XElement("fTransId", "YDL01"), new XElement("fSendPerson", "离线发货人"), new XElement("fTotalTransPrice", "88.50")),
+                new XElement("tTrans", new XElement("fTransId", "YDL01"), new XElement("fSendPerson", "离线发货人"), new XElement("fPieceNumber", "6"),
+                    new XElement("fTotalTransPrice", "88.50")),
                 new XElement("tTransDetail", new XElement("fTransId", "YDL01"), new XElement("fGoodName", "手机")),
                 new XElement("tTrans", new XElement("fTransId", "YDL02"), new XElement("fSendPerson", "别的运单")))
                 .Save(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dsUser.xml"));
@@ -35,7 +35,7 @@ namespace NORLERIO.Tests
         [Fact]
         public void OfflineWaybillIsFoundInCacheAndPrinted()
         {
-            TestEnv.SignIn(online: false);
+            TestEnv.SignIn(online: false, tagMax: "3");
             WriteCache();
 
             string text = Print("trans", "YDL01", "all");
@@ -45,6 +45,7 @@ namespace NORLERIO.Tests
             Assert.Contains("fGoodName: 手机", text);
             Assert.Contains("fChineseNumber: 捌拾捌元伍角", text);
             Assert.DoesNotContain("YDL02", text);
+            Assert.Equal(3, Regex.Matches(Print("trans", "YDL01", "tag"), "tTagName: s  fTagPrintName: 甲物流").Count);
         }
 
         [Fact]
