@@ -153,8 +153,8 @@ namespace NORLERIO
         private dsAllot ChangeTodsAllot(DataSet ds)
         {
             dsAllot dsAllotTrans = new dsAllot();
-            // A result without exactly two tables gives an empty typed dataset. MangeData then
-            // fails on tAllot.Rows[0] and shows that exception in a message box.
+            // A result without exactly two tables gives an empty typed dataset. Load and AllPrint
+            // then find no tAllot row and show the import failure message.
             if (ds.Tables.Count != 2)
             {
                 return dsAllotTrans;
@@ -440,9 +440,9 @@ namespace NORLERIO
             string strType = TripleDES.DecryptWithKeyFromFile(ReportEmbeddedResource, TripleDES.strKey);
             //用StringReader读取报表定义
             StringReader sr = new StringReader(strType);
-            RV.LocalReport.LoadReportDefinition(sr);
             RV.LocalReport.ReportEmbeddedResource = null;
             RV.LocalReport.ReportPath = "";
+            RV.LocalReport.LoadReportDefinition(sr);
             RV.SetDisplayMode(DisplayMode.PrintLayout);
             RV.ZoomMode = ZoomMode.PageWidth;
             RV.ZoomPercent = 100;
@@ -1036,8 +1036,8 @@ namespace NORLERIO
                 ShowExcel();
                 LoadData();//1.1加载数据
                 // LoadData catches its own errors and leaves dsTransSoure as it was before the
-                // call.
-                if (dsTransSoure.Tables.Count == 0)
+                // call. A failed or empty fetch leaves the typed dataset without a header row.
+                if (dsTransSoure.tAllot.Rows.Count == 0)
                 {
                     MessageBox.Show("数据导入有误，显示失败！", "提示", MessageBoxButtons.OK);
                     return;
@@ -1206,7 +1206,7 @@ namespace NORLERIO
                     decMonthPay1 += Convert.ToDecimal(dtSource.Rows[i]["fMonthPay"] is DBNull ? 0 : dtSource.Rows[i]["fMonthPay"]);
 
                     decReturnPay += Convert.ToDecimal(dtSource.Rows[i]["fReturnPay"] is DBNull ? 0 : dtSource.Rows[i]["fReturnPay"]);
-                    decArrearPay += Convert.ToDecimal(dtSource.Rows[i]["fArrearPay"] is DBNull ? 0 : dtSource.Rows[i]["fArrearPay"]);
+                    decArrearPay += Convert.ToDecimal(dtSource.Rows[i]["fArrearPay"] is DBNull || !(dtSource.Rows[i]["fNowPay"] is DBNull) ? 0 : dtSource.Rows[i]["fArrearPay"]);
 
                     decOtherPrice += Convert.ToDecimal(dtSource.Rows[i]["fOtherPrice"] is DBNull ? 0 : dtSource.Rows[i]["fOtherPrice"]);
                     decRakeoff += Convert.ToDecimal(dtSource.Rows[i]["fRakeoff"] is DBNull ? 0 : dtSource.Rows[i]["fRakeoff"]);
@@ -1215,9 +1215,9 @@ namespace NORLERIO
                     decSendPrice += Convert.ToDecimal(dtSource.Rows[i]["fSendPrice"] is DBNull ? 0 : dtSource.Rows[i]["fSendPrice"]);
                 }
                 drColumn["fReachPay"] = decReachPay;
-                // The totals add every fNowPay and every fArrearPay. For example, rows with
-                // fNowPay 50 and blank and fArrearPay blank and 30 give 80. fMonthPay likewise
-                // adds all monthly and return payments.
+                // The totals add every fNowPay, and fArrearPay only where fNowPay is blank, as the
+                // rows show it. For example, rows with fNowPay 50 and blank and fArrearPay 10 and
+                // 30 give 80. fMonthPay adds all monthly and return payments.
                 drColumn["fNowPay"] = decNowPay + decArrearPay;
                 drColumn["fMonthPay"] = decMonthPay1 + decReturnPay;
 
@@ -1319,7 +1319,7 @@ namespace NORLERIO
                     decMonthPay1 += Convert.ToDecimal(dtSource.Rows[i]["fMonthPay"] is DBNull ? 0 : dtSource.Rows[i]["fMonthPay"]);
 
                     decReturnPay += Convert.ToDecimal(dtSource.Rows[i]["fReturnPay"] is DBNull ? 0 : dtSource.Rows[i]["fReturnPay"]);
-                    decArrearPay += Convert.ToDecimal(dtSource.Rows[i]["fArrearPay"] is DBNull ? 0 : dtSource.Rows[i]["fArrearPay"]);
+                    decArrearPay += Convert.ToDecimal(dtSource.Rows[i]["fArrearPay"] is DBNull || !(dtSource.Rows[i]["fNowPay"] is DBNull) ? 0 : dtSource.Rows[i]["fArrearPay"]);
 
                     decOtherPrice += Convert.ToDecimal(dtSource.Rows[i]["fOtherPrice"] is DBNull ? 0 : dtSource.Rows[i]["fOtherPrice"]);
                     decRakeoff += Convert.ToDecimal(dtSource.Rows[i]["fRakeoff"] is DBNull ? 0 : dtSource.Rows[i]["fRakeoff"]);
@@ -1618,7 +1618,7 @@ namespace NORLERIO
             // call.
             this.Visible = true;
             LoadData();//1.1加载数据
-            if (dsTransSoure.Tables.Count == 0)
+            if (dsTransSoure.tAllot.Rows.Count == 0)
             {
                 MessageBox.Show("数据导入有误，显示失败！", "提示", MessageBoxButtons.OK);
                 return;

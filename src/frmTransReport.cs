@@ -473,8 +473,8 @@ namespace NORLERIO
                 dsTransSoure.tTag.Rows.Clear();
                 // The label count is the smaller of fPieceNumber and the configured maximum. For
                 // example, 10 pieces with a maximum of 20 gives 10 labels, and 35 pieces gives 20
-                // labels. fPieceNumber must be convertible to Int32, and tTrans must have a row 0.
-                for (int i = 0; i < Convert.ToInt32(dsTransSoure.tTrans.Rows[0]["fPieceNumber"]) && i <= iPrintTagMaxNum - 1; i++)
+                // labels. A blank fPieceNumber gives no labels, and tTrans must have a row 0.
+                for (int i = 0; i < Convert.ToInt32(dsTransSoure.tTrans.Rows[0]["fPieceNumber"] is DBNull ? 0 : dsTransSoure.tTrans.Rows[0]["fPieceNumber"]) && i <= iPrintTagMaxNum - 1; i++)
                 {
                     DataRow dr = dsTransSoure.tTag.NewRow();
                     dr["tTagName"] = "s";//要增加一行字段
@@ -813,12 +813,12 @@ namespace NORLERIO
             // ReportPath.
             strReportDefinition = TripleDES.DecryptWithKeyFromFile(ReportEmbeddedResource, TripleDES.strKey);
             System.IO.StringReader sr = new System.IO.StringReader(strReportDefinition);
-            RV.LocalReport.LoadReportDefinition(sr);
             // The designer points every viewer at the embedded resource named in
-            // InitializeComponent. Both that and ReportPath are cleared here so the decrypted
-            // definition loaded just above is the one that renders.
+            // InitializeComponent. Both that and ReportPath are cleared before the decrypted
+            // definition is loaded, because setting either one afterwards would drop it.
             RV.LocalReport.ReportEmbeddedResource = null;
             RV.LocalReport.ReportPath = "";
+            RV.LocalReport.LoadReportDefinition(sr);
 
             RV.SetDisplayMode(Microsoft.Reporting.WinForms.DisplayMode.PrintLayout);
             RV.ZoomMode = Microsoft.Reporting.WinForms.ZoomMode.Percent;
@@ -1011,6 +1011,9 @@ namespace NORLERIO
                 }
                 catch (Exception)
                 {
+                    // A failed service call, such as a lost connection, falls back to the offline
+                    // cache as well.
+                    dsTransLocal = GetLocaldsTrans();
                 }
             }
             else
@@ -1058,7 +1061,7 @@ namespace NORLERIO
             // A waybill passed in supplies the sending station, and the destination comes from the
             // loaded waybill. Otherwise the iStationFrom and strDest given to the constructor are
             // used. When neither applies, the station and route fields stay empty.
-            if (dsYD != null && dsYD.Tables.Count > 0 && !(dsYD.Tables[0].Rows[0]["fStationFrom"] is System.DBNull))
+            if (dsYD != null && dsYD.Tables.Count > 0 && dsYD.Tables[0].Rows.Count > 0 && !(dsYD.Tables[0].Rows[0]["fStationFrom"] is System.DBNull))
             {
                AddStationInfo(Convert.ToInt32(dsYD.Tables[0].Rows[0]["fStationFrom"]), Convert.ToString(dsTransLocal.tTrans.Rows[0]["fDestPlace"]), dsTransSoure);//增加发站与落站信息
             }
@@ -1213,8 +1216,14 @@ namespace NORLERIO
             reportViewer1.Visible = true;
             // The order matters. LoadData builds dsTransSoure, MangeData formats it and adds the
             // extra fields, and only then is the template bound. The preview flag must be set
-            // before the viewer renders, because the RenderingComplete handler reads it.
+            // before the viewer renders, because the RenderingComplete handler reads it. A waybill
+            // found nowhere stops here with a message, and the window stays open.
             LoadData();  //加载本地数据到dsTransSoure数据集中
+            if (dsTransSoure.tTrans.Rows.Count == 0)
+            {
+                MessageBox.Show("找不到运单数据，打印失败！", "提示", MessageBoxButtons.OK);
+                return;
+            }
             MangeData();  //显示用，根据上面加载的数据进行加工或补充到dsTransSoure数据集中
             IsPreviewAllPrint = IsPreview;
 
@@ -1231,6 +1240,11 @@ namespace NORLERIO
             // This follows the same order as AllPrint: load, then format, then set the flag, then
             // bind. Only the "用户托运单" viewer is bound.
             LoadData();  //加载本地数据到dsTransSoure数据集中
+            if (dsTransSoure.tTrans.Rows.Count == 0)
+            {
+                MessageBox.Show("找不到运单数据，打印失败！", "提示", MessageBoxButtons.OK);
+                return;
+            }
             MangeData();  //显示用，根据上面加载的数据进行加工或补充到dsTransSoure数据集中
             IsSelfPreviewAllPrint = IsPreview;
 
@@ -1249,6 +1263,11 @@ namespace NORLERIO
             // This follows the same order as AllPrint: load, then format, then set the flag, then
             // bind.
             LoadData();  //加载本地数据到dsTransSoure数据集中
+            if (dsTransSoure.tTrans.Rows.Count == 0)
+            {
+                MessageBox.Show("找不到运单数据，打印失败！", "提示", MessageBoxButtons.OK);
+                return;
+            }
             MangeData();  //显示用，根据上面加载的数据进行加工或补充到dsTransSoure数据集中
             IsTPreviewAllPrint = IsPreview;
             BindingSelfT();  //绑定自定义报表模块，不要再绑定默认模块  
@@ -1266,6 +1285,11 @@ namespace NORLERIO
             // The label rows are created inside MangeData through SetdsTrans. They therefore exist
             // before the tag template is bound.
             LoadData();  //加载本地数据到dsTransSoure数据集中
+            if (dsTransSoure.tTrans.Rows.Count == 0)
+            {
+                MessageBox.Show("找不到运单数据，打印失败！", "提示", MessageBoxButtons.OK);
+                return;
+            }
             MangeData();  //显示用，根据上面加载的数据进行加工或补充到dsTransSoure数据集中
 
             IsTagPreviewAllPrint = IsPreview;

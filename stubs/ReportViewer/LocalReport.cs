@@ -63,8 +63,22 @@ namespace Microsoft.Reporting.WinForms
             get { return dataSources; }
         }
 
-        public string ReportEmbeddedResource { get; set; }
-        public string ReportPath { get; set; }
+        private string reportEmbeddedResource;
+        private string reportPath;
+
+        /// <summary>As in the report engine, setting this makes it the definition's source: a definition loaded before is dropped.</summary>
+        public string ReportEmbeddedResource
+        {
+            get { return reportEmbeddedResource; }
+            set { reportEmbeddedResource = value; definition = null; }
+        }
+
+        /// <summary>As in the report engine, setting this makes it the definition's source: a definition loaded before is dropped.</summary>
+        public string ReportPath
+        {
+            get { return reportPath; }
+            set { reportPath = value; definition = null; }
+        }
 
         public void LoadReportDefinition(TextReader reader)
         {
@@ -150,7 +164,7 @@ namespace Microsoft.Reporting.WinForms
         {
             if (string.IsNullOrEmpty(definition))
             {
-                return "";
+                return "Error: the report definition has not been specified\n";
             }
             StringBuilder text = new StringBuilder();
             foreach (XElement dataSet in XDocument.Parse(definition).Descendants().Where(e => e.Name.LocalName == "DataSet"))

@@ -46,6 +46,7 @@ namespace NORLERIO.Tests
             Assert.Contains("fChineseNumber: 捌拾捌元伍角", text);
             Assert.DoesNotContain("YDL02", text);
             Assert.Equal(3, Regex.Matches(Print("trans", "YDL01", "tag"), "tTagName: s  fTagPrintName: 甲物流").Count);
+            Assert.Contains("fSendPerson: 别的运单", Print("trans", "YDL02", "all"));
         }
 
         [Fact]
@@ -69,6 +70,13 @@ namespace NORLERIO.Tests
             Assert.Contains("fGoodWeight: 20.5  fUnit: 公斤", text);
 
             Assert.Contains("fTransId: YDL01", Print("trans", "YDL01", "all"));
+
+            // the server stops answering after the sign-in
+            string config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config.xml");
+            XElement settings = XElement.Load(config);
+            settings.SetElementValue("ConnectionString", TestEnv.Offline);
+            settings.Save(config);
+            Assert.Contains("fSendPerson: 离线发货人", Print("trans", "YDL01", "all"));
         }
 
         [Fact]
@@ -160,7 +168,7 @@ namespace NORLERIO.Tests
         }
 
         [Fact]
-        public void MissingTemplateFileShowsMessageAndPrintsNothing()
+        public void MissingTemplateFileOrWaybillShowsMessageAndPrintsNothing()
         {
             TestEnv.SignIn();
             TestEnv.SetModule("DefaultAllPrint", "/nonexistent/rTrans.rdlc");
@@ -170,6 +178,12 @@ namespace NORLERIO.Tests
                 session.Watch(Program.Start(new[] { "trans", "YD001", "all" }));
                 TestEnv.Pump(() => false, 2);
                 Assert.Equal(new[] { "默认托运单的报表缺失！" }, session.Messages);
+                Assert.True(session.Form.Visible);
+                Assert.Empty(session.Texts);
+
+                session.Watch(Program.Start(new[] { "trans", "YD999", "tag" }));
+                TestEnv.Pump(() => false, 2);
+                Assert.Equal("找不到运单数据，打印失败！", session.Messages.Last());
                 Assert.True(session.Form.Visible);
                 Assert.Empty(session.Texts);
             }
@@ -191,6 +205,13 @@ namespace NORLERIO.Tests
                 form.AllPrint(false);
                 TestEnv.Pump(() => !form.Visible);
                 Assert.Contains("fTransId: YD002", session.Text);
+
+                form.StrID = "YD001";
+                form.DsYD = new DataSet();
+                form.DsYD.Tables.Add();
+                form.AllPrint(false);
+                TestEnv.Pump(() => !form.Visible);
+                Assert.Contains("fTransId: YD001", session.Text);
 
                 DataSet passedIn = new DataSet();
                 passedIn.Tables.AddRange(new ProPrintMethods.PrintMethods().GetTransReport("YD001"));
