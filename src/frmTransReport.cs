@@ -64,11 +64,11 @@ namespace NORLERIO
         /// values and attaches them to whichever viewer is being bound. Each public print call
         /// binds only one viewer.
         /// </summary>
-        private Microsoft.Reporting.WinForms.ReportDataSource reportDataSource1 = new Microsoft.Reporting.WinForms.ReportDataSource();
-        private Microsoft.Reporting.WinForms.ReportDataSource reportDataSource2 = new Microsoft.Reporting.WinForms.ReportDataSource();
-        private Microsoft.Reporting.WinForms.ReportDataSource reportDataSource3 = new Microsoft.Reporting.WinForms.ReportDataSource();
-        private Microsoft.Reporting.WinForms.ReportDataSource reportDataSource4 = new Microsoft.Reporting.WinForms.ReportDataSource();
-        private Microsoft.Reporting.WinForms.ReportDataSource reportDataSource5 = new Microsoft.Reporting.WinForms.ReportDataSource();
+        private Microsoft.Reporting.WinForms.ReportDataSource rds_tTrans = new Microsoft.Reporting.WinForms.ReportDataSource();
+        private Microsoft.Reporting.WinForms.ReportDataSource rds_tTransDetail = new Microsoft.Reporting.WinForms.ReportDataSource();
+        private Microsoft.Reporting.WinForms.ReportDataSource rds_dtElse = new Microsoft.Reporting.WinForms.ReportDataSource();
+        private Microsoft.Reporting.WinForms.ReportDataSource rds_tb_GoodsType = new Microsoft.Reporting.WinForms.ReportDataSource();
+        private Microsoft.Reporting.WinForms.ReportDataSource rds_tTag = new Microsoft.Reporting.WinForms.ReportDataSource();
         public frmTransReport()
         {
             InitializeComponent();
@@ -781,30 +781,30 @@ namespace NORLERIO
             // has to match exactly for template expressions to reach that assembly.
             RV.LocalReport.ExecuteReportInCurrentAppDomain(System.AppDomain.CurrentDomain.Evidence);//必须调用，否则找不到添加的程序集
             RV.LocalReport.AddTrustedCodeModuleInCurrentAppDomain("ProReportMethods, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null");
-            reportDataSource1.Name = "dsTrans_tTrans";
-            reportDataSource1.Value = tTransBindingSource;
+            rds_tTrans.Name = "dsTrans_tTrans";
+            rds_tTrans.Value = tTransBindingSource;
 
-            reportDataSource2.Name = "dsTrans_tTransDetail";
-            reportDataSource2.Value = tTransDetailBindingSource;
+            rds_tTransDetail.Name = "dsTrans_tTransDetail";
+            rds_tTransDetail.Value = tTransDetailBindingSource;
 
-            reportDataSource3.Name = "dsTrans_dtElse";
-            reportDataSource3.Value = dtElseBindingSource;
+            rds_dtElse.Name = "dsTrans_dtElse";
+            rds_dtElse.Value = dtElseBindingSource;
 
-            reportDataSource4.Name = "dsTrans_tb_GoodsType";
-            reportDataSource4.Value = tb_GoodsTypeBindingSource;
+            rds_tb_GoodsType.Name = "dsTrans_tb_GoodsType";
+            rds_tb_GoodsType.Value = tb_GoodsTypeBindingSource;
 
-            reportDataSource5.Name = "dsTrans_tTag";
-            reportDataSource5.Value = tTagBindingSource;
+            rds_tTag.Name = "dsTrans_tTag";
+            rds_tTag.Value = tTagBindingSource;
 
             // The designer already added four sources to each viewer, and five to the tag viewer,
             // under these same names. Clearing first keeps each name to one entry. Every name must
             // match a dataset name inside the template, or the report cannot find its data.
             RV.LocalReport.DataSources.Clear();
-            RV.LocalReport.DataSources.Add(reportDataSource1);
-            RV.LocalReport.DataSources.Add(reportDataSource2);
-            RV.LocalReport.DataSources.Add(reportDataSource3);
-            RV.LocalReport.DataSources.Add(reportDataSource4);
-            RV.LocalReport.DataSources.Add(reportDataSource5);
+            RV.LocalReport.DataSources.Add(rds_tTrans);
+            RV.LocalReport.DataSources.Add(rds_tTransDetail);
+            RV.LocalReport.DataSources.Add(rds_dtElse);
+            RV.LocalReport.DataSources.Add(rds_tb_GoodsType);
+            RV.LocalReport.DataSources.Add(rds_tTag);
 
             string strReportDefinition;
 
@@ -1001,8 +1001,8 @@ namespace NORLERIO
             {
                 try
                 {
-                    ProPrintMethods.PrintMethods objProMethods1 = new ProPrintMethods.PrintMethods();
-                    dsTransLocal = Utility.ArrayTodsTrans(objProMethods1.GetTransReport(strID));
+                    ProPrintMethods.PrintMethods objProMethods = new ProPrintMethods.PrintMethods();
+                    dsTransLocal = Utility.ArrayTodsTrans(objProMethods.GetTransReport(strID));
                     // An empty reply from the service falls back to the offline cache.
                     if (dsTransLocal.tTrans.Rows.Count == 0)//没有传回数据，改为使用离线的
                     {
