@@ -437,9 +437,9 @@ namespace NORLERIO
             RV.LocalReport.DataSources.Add(rds_tTrans_else);
 
             //读取加密的报表文件并解密成字符串
-            string strType = TripleDES.DecryptWithKeyFromFile(ReportEmbeddedResource, TripleDES.strKey);
+            string strReportDefinition = TripleDES.DecryptWithKeyFromFile(ReportEmbeddedResource, TripleDES.strKey);
             //用StringReader读取报表定义
-            StringReader sr = new StringReader(strType);
+            StringReader sr = new StringReader(strReportDefinition);
             RV.LocalReport.ReportEmbeddedResource = null;
             RV.LocalReport.ReportPath = "";
             RV.LocalReport.LoadReportDefinition(sr);
@@ -803,8 +803,8 @@ namespace NORLERIO
             string str = Convert.ToString(DataCellValue);
             // This relies on "." as the decimal separator of the current culture. With any other
             // separator the decimal is returned unchanged.
-            int len = str.IndexOf(".");
-            if (len < 0)
+            int index = str.IndexOf(".");
+            if (index < 0)
             {
                 return DataCellValue;
             }
@@ -1529,10 +1529,10 @@ namespace NORLERIO
             }
 
 
-            ReportViewer rcName = (ReportViewer)sender;
+            ReportViewer reportViewerTmp = (ReportViewer)sender;
             // The viewer is identified by its control Name. Renaming any of the four viewers in
             // the designer takes it out of this automatic print path without any error.
-            if (rcName.Name == "reportViewer1")
+            if (reportViewerTmp.Name == "reportViewer1")
             {
                 // If a saved print setting exists for the report's bare file name (set in
                 // BandingRP), the report prints without a dialog. If none is found, or the name is
@@ -1546,7 +1546,7 @@ namespace NORLERIO
                     this.reportViewer1.PrintDialog();//打印报表
                 }
             }
-            else if (rcName.Name == "RVSelf")
+            else if (reportViewerTmp.Name == "RVSelf")
             {
                 if (MyPrintXML.IsFindReprot(strRPNameNoBack))
                 {
@@ -1557,7 +1557,7 @@ namespace NORLERIO
                     this.RVSelf.PrintDialog();//打印报表
                 }
             }
-            else if (rcName.Name == "RVSelf1") 
+            else if (reportViewerTmp.Name == "RVSelf1") 
             {
                 if (MyPrintXML.IsFindReprot(strRPNameNoBack))
                 {
@@ -1568,7 +1568,7 @@ namespace NORLERIO
                     this.RVSelf1.PrintDialog();//打印报表
                 }
             }
-            else if (rcName.Name == "RVAllotContract") //配载合同打印
+            else if (reportViewerTmp.Name == "RVAllotContract") //配载合同打印
             {
                 if (MyPrintXML.IsFindReprot(strRPNameNoBack))
                 {
