@@ -463,14 +463,14 @@ namespace NORLERIO
             string[] strs = null;
             string fileName;
             // A path that contains '/' is split on '/' only; otherwise it is split on the
-            // backslash (char 92).
+            // backslash.
             if (strFileAddr.Contains("/"))
             {
                 strs = strFileAddr.Split('/');
             }
             else
             {
-                strs = strFileAddr.Split(Convert.ToChar(92));
+                strs = strFileAddr.Split('\\');
             }
             if (strs.Length > 0)
             {
@@ -1165,11 +1165,10 @@ namespace NORLERIO
                     {
                         dr["fNowPay"] = dtSource.Rows[i]["fNowPay"];
                     }
-                    decimal decMonthPay = new decimal(0);
                     // The month column shows fMonthPay plus fReturnPay. A zero sum leaves the cell
                     // blank rather than 0.
-                    decMonthPay = Convert.ToDecimal(dtSource.Rows[i]["fMonthPay"] is DBNull ? 0 : dtSource.Rows[i]["fMonthPay"]) + Convert.ToDecimal(dtSource.Rows[i]["fReturnPay"] is DBNull ? 0 : dtSource.Rows[i]["fReturnPay"]);
-                    if (decMonthPay != new decimal(0))
+                    decimal decMonthPay = Convert.ToDecimal(dtSource.Rows[i]["fMonthPay"] is DBNull ? 0 : dtSource.Rows[i]["fMonthPay"]) + Convert.ToDecimal(dtSource.Rows[i]["fReturnPay"] is DBNull ? 0 : dtSource.Rows[i]["fReturnPay"]);
+                    if (decMonthPay != 0)
                     {
                         dr["fMonthPay"] = decMonthPay;    
                     }
@@ -1278,9 +1277,8 @@ namespace NORLERIO
                     {
                         dr["fNowPay"] = dtSource.Rows[i]["fNowPay"];
                     }
-                    decimal decMonthPay = new decimal(0);
-                    decMonthPay = Convert.ToDecimal(dtSource.Rows[i]["fMonthPay"] is DBNull ? 0 : dtSource.Rows[i]["fMonthPay"]) + Convert.ToDecimal(dtSource.Rows[i]["fReturnPay"] is DBNull ? 0 : dtSource.Rows[i]["fReturnPay"]);
-                    if (decMonthPay != new decimal(0))
+                    decimal decMonthPay = Convert.ToDecimal(dtSource.Rows[i]["fMonthPay"] is DBNull ? 0 : dtSource.Rows[i]["fMonthPay"]) + Convert.ToDecimal(dtSource.Rows[i]["fReturnPay"] is DBNull ? 0 : dtSource.Rows[i]["fReturnPay"]);
+                    if (decMonthPay != 0)
                     {
                         dr["fMonthPay"] = decMonthPay;
                     }

@@ -635,15 +635,14 @@ namespace NORLERIO
                 return "";
             }
             string[] strArr = null;
-            // Split on '/' when the path has one, otherwise on the backslash, which is character
-            // 92.
+            // Split on '/' when the path has one, otherwise on the backslash.
             if (strFileAddr.Contains("/"))
             {
                 strArr = strFileAddr.Split('/');
             }
             else
             {
-                strArr = strFileAddr.Split(Convert.ToChar(92));
+                strArr = strFileAddr.Split('\\');
             }
            
             if (strArr.Length > 0)
